@@ -8,7 +8,7 @@ public class MainMenuController : MonoBehaviour
     private GameObject panel_options;
     public void NewGame()
     {
-        SceneManager.LoadSceneAsync("level_1");
+        SceneManager.LoadSceneAsync("Level1");
     }
 
     public void SetLevels()
