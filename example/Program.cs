@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -11,9 +10,9 @@ SceneManager.LoadScene(0);
 Host.Frame();
 Press(400, 300);
 Release();
-Say("click during the splash delay: scene", Scene() + ", text shown " + objects["TextAnim"].activeSelf);
+Say("click during the splash delay: scene", Scene() + ", text shown " + Shown("TextAnim"));
 Frames(100);
-Say("after the delay: text shown", objects["TextAnim"].activeSelf);
+Say("after the delay: text shown", Shown("TextAnim"));
 Press(400, 300);
 Release();
 Say("click: scene", Scene());
@@ -21,11 +20,11 @@ Say("click: scene", Scene());
 MainMenuController menu = Get<MainMenuController>("Menu");
 menu.ActivateOptions(true);
 Host.Frame();
-Say("options shown", objects["PanelOptions"].activeSelf + $", speed {Options.ELECTRON_SPEED}, platform size {Options.PLATFORM_SIZE}");
+Say("options shown", Shown("PanelOptions") + $", speed {Options.ELECTRON_SPEED}, platform size {Options.PLATFORM_SIZE}");
 Get<Options>("PanelOptions").SetParams(0.25f);
 Say("slider at 0.25: speed", $"{Options.ELECTRON_SPEED}, platform size {Options.PLATFORM_SIZE}");
 menu.ActivateOptions(false);
-Say("options shown", objects["PanelOptions"].activeSelf);
+Say("options shown", Shown("PanelOptions"));
 
 Frames(49);
 Say("title electron's velocity", Get<Rigidbody>("TitleElectron").velocity);
@@ -33,13 +32,13 @@ Say("spinner's z after 1 s", Angle("Spinner"));
 rotation spinner = Get<rotation>("Spinner");
 spinner.clickOff();
 Frames(10);
-Say("spinner's z 10 frames after clickOff", Angle("Spinner"));
+float afterOff = Angle("Spinner");
 spinner.clickOn();
 Frames(10);
-Say("10 frames after clickOn", Angle("Spinner"));
+float afterOn = Angle("Spinner");
 spinner.enabled = false;
 Frames(10);
-Say("10 frames after disabling", Angle("Spinner"));
+Say("spinner's z 10 frames after clickOff, after clickOn, after disabling", $"{afterOff}, {afterOn}, {Angle("Spinner")}");
 Say("sparks' random angles", objects["Sparks"].transform.localEulerAngles);
 objects["Sparks"].SetActive(false);
 objects["Sparks"].SetActive(true);
@@ -48,7 +47,7 @@ Say("cloud drawn to the nucleus at (1, 1)", string.Join(" ", Particles("Cloud"))
 Say("chain drawn each to the next", string.Join(" ", Particles("Chain")));
 Mesh mesh = Get<MeshFilter>("Shell").mesh;
 Say("shell's own mesh: normals", string.Join(" ", mesh.normals) + ", triangles " + string.Join(",", mesh.GetTriangles(0)) + " / " + string.Join(",", mesh.GetTriangles(1)));
-Say("shared mesh: normals", string.Join(" ", Get<MeshFilter>("Shell").sharedMesh.normals) + ", collider has the flipped mesh " + (Get<MeshCollider>("Shell").sharedMesh == mesh));
+Say("shared mesh's normals", string.Join(" ", Get<MeshFilter>("Shell").sharedMesh.normals) + ", collider has the own mesh " + (Get<MeshCollider>("Shell").sharedMesh == mesh));
 
 menu.NewGame();
 Host.Frame();
@@ -68,7 +67,7 @@ Say("press off any mirror, held 80 px right for 5 frames: MirrorA's z", Angle("M
 World world = Get<World>("Camera");
 world.SetRunning();
 Host.Frame();
-Say("launch: state", world.state + ", velocity " + Get<Rigidbody>("Electron").velocity + ", settings shown " + objects["PanelSettings"].activeSelf + ", pan on " + Get<CameraSwipe>("Camera").enabled);
+Say("launch: state", world.state + ", velocity " + Get<Rigidbody>("Electron").velocity + ", settings shown " + Shown("PanelSettings") + ", pan on " + Get<CameraSwipe>("Camera").enabled);
 Press(400, 450);
 Drag(500, 450);
 Release();
@@ -77,12 +76,12 @@ Say("20 frames in: alpha", Alpha() + ", camera " + objects["Camera"].transform.p
 Frames(20);
 Say("after hitting MirrorA: alpha", Alpha() + ", stars so far " + Get<StarCounter>("Camera").StarsNo());
 Frames(100);
-Say("into Level1's Wall: electron shown", objects["Electron"].activeSelf + ", velocity " + Get<Rigidbody>("Electron").velocity + ", lose panel shown " + objects["PanelLose"].activeSelf + ", its title's y " + Y("PanelLoseTitle"));
+Say("into Level1's Wall: electron shown", Shown("Electron") + ", velocity " + Get<Rigidbody>("Electron").velocity + ", lose panel shown " + Shown("PanelLose") + ", its title's y " + Y("PanelLoseTitle"));
 
 world.SetRestart();
 Host.Frame();
-Say("restart: state", world.state + ", electron at " + objects["Electron"].transform.position + " shown " + objects["Electron"].activeSelf + " alpha " + Alpha()
-	+ ", lose panel shown " + objects["PanelLose"].activeSelf + " title's y " + Y("PanelLoseTitle") + ", settings shown " + objects["PanelSettings"].activeSelf
+Say("restart: state", world.state + ", electron at " + objects["Electron"].transform.position + " shown " + Shown("Electron") + " alpha " + Alpha()
+	+ ", lose panel shown " + Shown("PanelLose") + " title's y " + Y("PanelLoseTitle") + ", settings shown " + Shown("PanelSettings")
 	+ ", camera " + objects["Camera"].transform.position + ", follow on " + Get<CameraElectronObserver>("Camera").enabled + ", pan on " + Get<CameraSwipe>("Camera").enabled);
 
 PauseMenu pause = Get<PauseMenu>("PauseMenu");
@@ -90,17 +89,17 @@ world.SetRunning();
 Frames(10);
 pause.LevelPause();
 Frames(10);
-Say("paused: time scale", Time.timeScale + ", menu shown " + objects["PauseMenu"].activeSelf + ", electron's y " + Y("Electron"));
+Say("paused: time scale", Time.timeScale + ", menu shown " + Shown("PauseMenu") + ", electron's y " + Y("Electron"));
 pause.LevelContinue();
 Frames(10);
-Say("continued: time scale", Time.timeScale + ", menu shown " + objects["PauseMenu"].activeSelf + ", electron's y " + Y("Electron"));
+Say("continued: time scale", Time.timeScale + ", menu shown " + Shown("PauseMenu") + ", electron's y " + Y("Electron"));
 world.SetNextLevel();
 Host.Frame();
 Say("next level: scene", Scene() + ", stars before launch (MirrorB on the platform counted) " + Get<StarCounter>("Camera").StarsNo());
 
 Get<World>("Camera").SetRunning();
 Frames(170);
-Say("into the Finish: electron shown", objects["Electron"].activeSelf + ", win panel shown " + objects["PanelWin"].activeSelf + ", its title's y " + Y("PanelWinTitle") + ", " + Get<Text>("Stars").text);
+Say("into the Finish: electron shown", Shown("Electron") + ", win panel shown " + Shown("PanelWin") + ", its title's y " + Y("PanelWinTitle") + ", " + Get<Text>("Stars").text);
 
 Get<PauseMenu>("PauseMenu").LevelPause();
 Get<PauseMenu>("PauseMenu").ToMenu();
@@ -113,3 +112,4 @@ Host.Frame();
 Say("Level6's next level: scene", Scene());
 
 static void Say(string what, object result) => Console.WriteLine("> " + what + ": " + result);
+static bool Shown(string name) => objects[name].activeSelf;

@@ -89,9 +89,10 @@ public class JobTests
 		Assert.Equal(new Vector3(0, 0, -10), CameraPosition());
 		Release();
 		Assert.Equal(Color.black, material.GetColor("_EmissionColor"));
-		Press(100, 100);
-		Drag(140, 100);
+		Press(400, 300);
+		Drag(440, 300);
 		Assert.Equal(20f, Angle("MirrorA"), 3);
+		Assert.Equal(0f, Angle("Electron"));
 	}
 
 	[Fact]
@@ -158,6 +159,7 @@ public class JobTests
 		Assert.False(Get<Electron>("Electron").IsDead);
 		Frames(10);
 		Assert.True(Get<Electron>("Electron").IsDead);
+		Assert.True(Alpha() > 0);
 	}
 
 	[Fact]
@@ -187,12 +189,17 @@ public class JobTests
 	[Fact]
 	public void AWinShowsTheStarsForTheHitsIncludingAMirrorOnAPlatform()
 	{
-		Load("Level2").SetRunning();
+		World world = Load("Level2");
+		world.SetRunning();
 		Frames(150);
 		Assert.False(objects["Electron"].activeSelf);
 		Assert.True(objects["PanelWin"].activeSelf);
 		Assert.True(Y("PanelWinTitle") > 0);
 		Assert.Equal("Stars: 2", Get<Text>("Stars").text);
+		world.SetRestart();
+		world.SetRunning();
+		Host.Frame();
+		Assert.True(objects["Electron"].activeSelf);
 	}
 
 	[Fact]
@@ -222,6 +229,7 @@ public class JobTests
 		world.SetRunning();
 		Frames(120);
 		world.SetRestart();
+		Host.Frame();
 		Assert.Equal(World.WorldState.Setting, world.state);
 		Assert.True(objects["Electron"].activeSelf);
 		Assert.Equal(Vector3.zero, objects["Electron"].transform.position);
@@ -232,6 +240,9 @@ public class JobTests
 		Assert.Equal(pose, CameraPosition());
 		Assert.False(Get<CameraElectronObserver>("Camera").enabled);
 		Assert.True(Get<CameraSwipe>("Camera").enabled);
+		world.SetRunning();
+		Host.Frame();
+		Assert.Equal(1 - Fade, Alpha(), 4);
 	}
 
 	[Fact]

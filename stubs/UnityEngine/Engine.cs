@@ -169,7 +169,7 @@ public static class Host
 	private static float _fixedTime;
 	internal static IEnumerable<T> Active<T>() where T : Component => scene.OfType<T>().Where(c => c.gameObject.activeInHierarchy);
 
-	public static void Set(object target, string field, object value) =>
+	internal static void Set(object target, string field, object value) =>
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 
 	public static void Frame(float deltaTime = 0.02f)
