@@ -62,7 +62,7 @@ Say("released: emission", Get<MeshRenderer>("MirrorA").material.GetColor("_Emiss
 Press(100, 100);
 Drag(180, 100, 5);
 Release();
-Say("press off any mirror, held 80 px right for 5 frames: MirrorA's z", Angle("MirrorA") + ", camera " + objects["Camera"].transform.position);
+Say("press off any mirror, held 80 px right for 5 frames: MirrorA's z", Angle("MirrorA") + ", camera " + CameraPosition());
 
 World world = Get<World>("Camera");
 world.SetRunning();
@@ -72,7 +72,7 @@ Press(400, 450);
 Drag(500, 450);
 Release();
 Frames(16);
-Say("20 frames in: alpha", Alpha() + ", camera " + objects["Camera"].transform.position + ", MirrorA's z after a drag while Running " + Angle("MirrorA"));
+Say("20 frames in: alpha", Alpha() + ", camera " + CameraPosition() + ", MirrorA's z after a drag while Running " + Angle("MirrorA"));
 Frames(20);
 Say("after hitting MirrorA: alpha", Alpha() + ", stars so far " + Get<StarCounter>("Camera").StarsNo());
 Frames(100);
@@ -82,7 +82,7 @@ world.SetRestart();
 Host.Frame();
 Say("restart: state", world.state + ", electron at " + objects["Electron"].transform.position + " shown " + Shown("Electron") + " alpha " + Alpha()
 	+ ", lose panel shown " + Shown("PanelLose") + " title's y " + Y("PanelLoseTitle") + ", settings shown " + Shown("PanelSettings")
-	+ ", camera " + objects["Camera"].transform.position + ", follow on " + Get<CameraElectronObserver>("Camera").enabled + ", pan on " + Get<CameraSwipe>("Camera").enabled);
+	+ ", camera " + CameraPosition() + ", follow on " + Get<CameraElectronObserver>("Camera").enabled + ", pan on " + Get<CameraSwipe>("Camera").enabled);
 
 PauseMenu pause = Get<PauseMenu>("PauseMenu");
 world.SetRunning();

@@ -10,15 +10,17 @@ public static class Scenes
 {
 	public static readonly Dictionary<string, GameObject> objects = new();
 
-	// Splash at 0, Level1 to Level6 at 1 to 6, MainMenu at 7.
+	// Splash at 0, Level1 to Level6 at 1 to 6, MainMenu at 7. A load drops the last scene's names.
 	public static void Register() => SceneManager.SetBuildList(new[] { ("Splash", (Action)Splash) }
 		.Concat(Enumerable.Range(1, 6).Select(n => ("Level" + n, (Action)(() => Level(n)))))
-		.Append(("MainMenu", MainMenu)).ToArray());
+		.Append(("MainMenu", MainMenu))
+		.Select(scene => (scene.Item1, (Action)(() => { objects.Clear(); scene.Item2(); }))).ToArray());
 
 	public static T Get<T>(string name) => objects[name].GetComponent<T>();
 	public static string Scene() => SceneManager.GetActiveScene().name;
 	public static float Angle(string name) => objects[name].transform.localEulerAngles.z;
 	public static float Y(string name) => objects[name].transform.position.y;
+	public static Vector3 CameraPosition() => objects["Camera"].transform.position;
 	public static float Alpha() => Get<MeshRenderer>("Electron").material.color.a;
 
 	public static Vector3[] Particles(string name)

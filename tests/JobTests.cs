@@ -26,8 +26,6 @@ public class JobTests
 		return objects.TryGetValue("Camera", out GameObject camera) ? camera.GetComponent<World>() : null;
 	}
 
-	private static Vector3 CameraPosition() => objects["Camera"].transform.position;
-
 	[Fact]
 	public void SplashIgnoresClicksDuringItsDelayThenLoadsTheMainMenu()
 	{
