@@ -9,7 +9,12 @@ public class StarCounter : MonoBehaviour
 	private int _platformNo;
 	private void OnEnable()
 	{
-		// The count restarts only on enable, not on level restart.
+		// The count restarts on enable and on level restart.
+		_platformNo = 0;
+	}
+
+	public void ResetCount()
+	{
 		_platformNo = 0;
 	}
 

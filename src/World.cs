@@ -70,6 +70,7 @@ public class World : MonoBehaviour
     {
         IsGameover = false;
         electron.SetRestart();
+        GetComponent<StarCounter>().ResetCount();
         // Position is set after SetRestart so the particle is active again when moved.
         electron.transform.position = init_electron_pos.position;
         // GetComponentsInChildren skips inactive children, so the panel must still be active here

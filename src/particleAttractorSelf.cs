@@ -35,9 +35,9 @@ public class particleAttractorSelf : MonoBehaviour
 
         float step = speed * Time.deltaTime;
 
-        // The i + 1 bound keeps the read of the next particle inside the array; the last live
-        // particle only moves when the buffer has spare slots.
-        for (int i = 0; i < numParticlesAlive && i + 1 < m_Particles.Length; i++)
+        // The i + 1 bound keeps the read of the next particle among the live ones; the last live
+        // particle has no next and stays.
+        for (int i = 0; i + 1 < numParticlesAlive; i++)
         {
             // SlerpUnclamped with step above 1 overshoots the neighbour; step is speed times frame
             // time, e.g. 5 * 0.02 = 0.1.

@@ -201,7 +201,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void StarsFallPastMinAndMidAndRestartKeepsTheCount()
+	public void StarsFallPastMinAndMidAndRestartClearsTheCount()
 	{
 		World world = Load("Level1");
 		StarCounter counter = Get<StarCounter>("Camera");
@@ -209,8 +209,10 @@ public class JobTests
 		counter.PlatformCol();
 		Assert.Equal(2, counter.StarsNo());
 		counter.PlatformCol();
-		world.SetRestart();
 		Assert.Equal(1, counter.StarsNo());
+		world.SetRestart();
+		Assert.Equal(3, counter.StarsNo());
+		counter.PlatformCol();
 		counter.enabled = false;
 		counter.enabled = true;
 		Assert.Equal(3, counter.StarsNo());
@@ -335,6 +337,7 @@ public class JobTests
 		Assert.All(cloud.Zip(Particles("Cloud")), p => Assert.True((p.Second - target).magnitude < (p.First - target).magnitude));
 		Vector3[] moved = Particles("Chain");
 		Assert.True((moved[0] - moved[1]).magnitude < (chain[0] - chain[1]).magnitude);
+		Assert.Equal(chain[2], moved[2]);
 	}
 
 	[Fact]
