@@ -8,7 +8,7 @@ public class LevelController : MonoBehaviour
 	private World world;
 	[SerializeField]
 	private Transform halo;
-	private string _mirrowTag = "Mirror";
+	private string _mirrorTag = "Mirror";
 	// Start is called before the first frame update
 	void Start()
 	{
@@ -41,7 +41,7 @@ public class LevelController : MonoBehaviour
 			Ray raycast = Camera.main.ScreenPointToRay(Input.mousePosition);
 			if (Physics.Raycast(raycast, out RaycastHit hit))
 			{
-				if (hit.collider != null && hit.collider.CompareTag(_mirrowTag))
+				if (hit.collider != null && hit.collider.CompareTag(_mirrorTag))
 				{
 					Debug.Log("Press");
 					// Camera panning is switched off while a mirror is held so the drag only turns
